@@ -7,9 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Utilities;
-using Microsoft.SharePoint.Workflow;
-using Microsoft.SharePoint.WebControls;
 using Microsoft.SharePoint.WebPartPages;
 
 namespace Catalyst.SharePoint.WebPartPageManager
@@ -34,7 +31,7 @@ namespace Catalyst.SharePoint.WebPartPageManager
                 {
                     if (zone.ID != "Left")
                     {
-                        foreach (WebPart part in zone.WebParts)
+                        foreach (System.Web.UI.WebControls.WebParts.WebPart part in zone.WebParts)
                         {
                             if (!ClientID.Contains(part.ID))
                                 spWebPartManager.CloseWebPart(part);

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.Publishing;
 using Microsoft.SharePoint.WebPartPages;
-using Microsoft.SharePoint.WebControls;
 
 namespace Catalyst.SharePoint.WebPartPageManager.WebParts
 {

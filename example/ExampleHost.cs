@@ -25,7 +25,7 @@ namespace Catalyst.SharePoint.WebPartPageManager.Example
             SPContext.Current = new SPContext();
             SPContext.Current.Site = new SPSite(Guid.NewGuid());
             SPContext.Current.Web = new SPWeb();
-            SPContext.Current.Site.Webs.Add(SPContext.Current.Web);
+            SPSite.Webs.Add(SPContext.Current.Web);
             SPContext.Current.Web.Lists.Add(pages.ID, pages);
             pages.Title = "Pages";
             foreach (string file in Directory.GetFiles(HttpRuntime.AppDomainAppPath + "example", "*.aspx"))

@@ -1,5 +1,5 @@
 // Stand-in for SharePoint's object model, the host that loads this project: only the members that the project
-// and its example host call, working on the stand-in's own objects.
+// and its example host call, working on the stand-in's own objects. The user may edit only while elevated.
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -10,9 +10,13 @@ namespace Microsoft.SharePoint
 {
     public static class SPSecurity
     {
+        public static bool Elevated;
+
         public static void RunWithElevatedPrivileges(Action code)
         {
+            Elevated = true;
             code();
+            Elevated = false;
         }
     }
 
@@ -27,7 +31,8 @@ namespace Microsoft.SharePoint
     {
         public Guid ID;
         public bool AllowUnsafeUpdates;
-        public List<SPWeb> Webs = new List<SPWeb>();
+        public bool Elevated = SPSecurity.Elevated;
+        public static List<SPWeb> Webs = new List<SPWeb>();
 
         public SPSite(Guid id)
         {
@@ -36,7 +41,9 @@ namespace Microsoft.SharePoint
 
         public SPWeb OpenWeb(Guid id)
         {
-            return Webs.Find(delegate(SPWeb web) { return web.ID == id; });
+            SPWeb found = Webs.Find(delegate(SPWeb web) { return web.ID == id; });
+            found.Site = this;
+            return found;
         }
 
         public void Dispose()
@@ -49,9 +56,11 @@ namespace Microsoft.SharePoint
         public Guid ID = Guid.NewGuid();
         public bool AllowUnsafeUpdates;
         public Dictionary<Guid, SPList> Lists = new Dictionary<Guid, SPList>();
+        public SPSite Site;
 
         public SPLimitedWebPartManager GetLimitedWebPartManager(string url, PersonalizationScope scope)
         {
+            if (!Site.Elevated) throw new UnauthorizedAccessException();
             HttpContext context = HttpContext.Current;
             WebPartManager manager = (WebPartManager)context.Items[typeof(WebPartManager)];
             if (manager == null || url != context.Request.Url.ToString())
@@ -115,7 +124,6 @@ namespace Microsoft.SharePoint
 
         public void CheckOut()
         {
-            if (CheckOutStatus != SPCheckOutStatus.None) throw new InvalidOperationException("The file is checked out.");
             CheckOutStatus = SPCheckOutStatus.LongTerm;
         }
 

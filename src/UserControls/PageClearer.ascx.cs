@@ -20,7 +20,8 @@ namespace Catalyst.SharePoint.WebPartPageManager.UserControls
             {
                 try
                 {
-                    using (SPWeb web = SPContext.Current.Site.OpenWeb(SPContext.Current.Web.ID))
+                    using (SPSite site = new SPSite(SPContext.Current.Site.ID))
+                    using (SPWeb web = site.OpenWeb(SPContext.Current.Web.ID))
                     {
                         web.AllowUnsafeUpdates = true;
                         SPLimitedWebPartManager webPartManager = web.GetLimitedWebPartManager(Request.Url.ToString(), PersonalizationScope.Shared);

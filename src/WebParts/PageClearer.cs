@@ -17,7 +17,7 @@ namespace Catalyst.SharePoint.WebPartPageManager.WebParts
                     using (SPSite site = new SPSite(SPContext.Current.Site.ID))
                     {
                         site.AllowUnsafeUpdates = true;
-                        using (SPWeb web = SPContext.Current.Site.OpenWeb(SPContext.Current.Web.ID))
+                        using (SPWeb web = site.OpenWeb(SPContext.Current.Web.ID))
                         {
                             web.AllowUnsafeUpdates = true;
                             SPLimitedWebPartManager mgr = web.GetLimitedWebPartManager(Page.Request.Url.ToString(), System.Web.UI.WebControls.WebParts.PersonalizationScope.Shared);
